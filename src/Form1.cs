@@ -79,6 +79,7 @@ public partial class Form1 : System.Windows.Forms.Form
     private unsafe void InitializeVariables()
     {
         this.player = null;
+        this.showClock = true;
         this.rotUpPressed = false;
         this.rotDownPressed = false;
         this.rotLeftPressed = false;
