@@ -51,10 +51,15 @@ public partial class Form1
         dialog.Dispose();
     }
 
-    //The height of the view: the client area less the toolbar and the status bar.
+    //The height of the view, which the status bar reports and the player is given.
     private int ViewHeight()
     {
-        return this.ClientSize.Height - this.ultraToolbarsManager1.Toolbars[0].Height - this.statusBar1.Height;
+        int toolbarheight = this.ClientSize.Height;
+	    // The toolbar and status bar both take rows inside the client area, so their heights are
+	    // taken off to report only the space left for the view.
+	    int heightvalue = toolbarheight - System.Math.Abs (this.ultraToolbarsManager1.Toolbars [0].Height);
+	    heightvalue = heightvalue - System.Math.Abs (this.statusBar1.Height);
+        return heightvalue;
     }
 
     //Disposes the form and its components.

@@ -137,11 +137,7 @@ public partial class Form1 : System.Windows.Forms.Form
     private void RefreshWindowSize()
     {
         int widthvalue = this.ClientSize.Width; 
-        int toolbarheight = this.ClientSize.Height;
-	    // The toolbar and status bar both take rows inside the client area, so their heights are
-	    // taken off to report only the space left for the view.
-	    int heightvalue = toolbarheight - System.Math.Abs (this.ultraToolbarsManager1.Toolbars [0].Height);
-	    heightvalue = heightvalue - System.Math.Abs (this.statusBar1.Height);
+        int heightvalue = ViewHeight();
 
         string[] concatstring = new String[] {messages.getMessage("TextViewer_WindowSize"),"(", Convert.ToString(widthvalue), ",", Convert.ToString(heightvalue), ")"};
         this.windowSize_statusBarPanel.Text = String.Concat(concatstring);
