@@ -288,7 +288,8 @@ public partial class Form1 : System.Windows.Forms.Form
 	        int particleCount = manager->GetAlphaBlendedParticlesCount() + manager->GetAddBlendedParticlesCount();
 
             // When particles run out the clock is hidden. If nothing shows for 50 ticks in a row
-            // (2 s at 40 ms), time goes back to the start and the show plays again.
+            // (2 s at 40 ms), time goes back to the start and the show plays again. When particles
+            // return, the count starts over and the clock shows again.
             if(prevParticleCount != 0)
 	        {
 		        if(particleCount == 0)   
@@ -307,6 +308,11 @@ public partial class Form1 : System.Windows.Forms.Form
 				        this.player->ResetTime();
 				        this.player->SetLoopMode(0);
 			        }
+		        }
+		        else if(particleCount != 0)
+		        {
+			        hiddenCount = 0;
+			        showClock = true;
 		        }
 	        }
 

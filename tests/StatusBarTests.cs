@@ -38,7 +38,7 @@ public unsafe class StatusBarTests
     }
 
     [Fact]
-    public void When_particles_run_out_the_clock_hides_and_after_50_empty_ticks_the_show_restarts()
+    public void When_particles_run_out_the_clock_hides_and_after_50_empty_ticks_in_a_row_the_show_restarts()
     {
         using (Viewer viewer = new Viewer("0 1000 5 7\n"))
         {
@@ -48,6 +48,12 @@ public unsafe class StatusBarTests
             viewer.Tick();
             Assert.Equal(new[] { "Time: 00:00:00", "Number of Particles: 0" }, viewer.StatusBar.Take(2));
 
+            viewer.Tick(30);
+            viewer.Player->currentTime = 500;
+            viewer.Tick();
+            Assert.Equal("Time: 00:00:15", viewer.StatusBar[0]);
+            viewer.Player->currentTime = 2000;
+            viewer.Tick();
             viewer.Tick(49);
             Assert.Equal(2000, viewer.Player->currentTime);
             viewer.Tick();
