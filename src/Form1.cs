@@ -214,21 +214,18 @@ public partial class Form1 : System.Windows.Forms.Form
     //Detects key changes and other events relating to updates that the time for key press is changed
     private void UpdateKeyboardControl(KeyboardControl keyboardControl, bool shift, bool pressed)
     {
-        bool true_value = true;
-
         if (shift)
         {
             if (pressed)
             {
                 // A key that is still held from the last tick only counts down the tap window; it
                 // does not fire again.
-                if (keyboardControl.lastPressed == true_value)
+                if (keyboardControl.lastPressed)
                 {
                     keyboardControl.pressed = false;
-                    int delay = keyboardControl.delay;
 
-                    if (delay > 0)
-                        keyboardControl.delay = delay - 1;
+                    if (keyboardControl.delay > 0)
+                        keyboardControl.delay = keyboardControl.delay - 1;
                 }
                 else
                 {
@@ -245,10 +242,9 @@ public partial class Form1 : System.Windows.Forms.Form
             {
                 keyboardControl.pressed = false;
                 keyboardControl.lastPressed = false;
-                int myDelay = keyboardControl.delay;
 
-	            if (myDelay > 0)   
-		            keyboardControl.delay = myDelay - 1;
+	            if (keyboardControl.delay > 0)   
+		            keyboardControl.delay = keyboardControl.delay - 1;
             }
         }
         else
