@@ -594,14 +594,11 @@ public partial class Form1 : System.Windows.Forms.Form
     {
         if (String.Compare(e.Tool.Key, "Play") == 0)
         {
-            PyroGear_Fireworks.PlayerEngine.ShowPlayer* p = player;
-            int showState = p->state;
-
             // Play acts only in states 3 and 2, and does different things in each; in any other
             // state the click does nothing.
-            if (showState == 3)
-                p->Play();
-            else if (showState == 2)
+            if (this.player->state == 3)
+                this.player->Play();
+            else if (this.player->state == 2)
             {
                 this.player->SetLoopMode(0);
                 this.refreshActive = true;
@@ -610,11 +607,9 @@ public partial class Form1 : System.Windows.Forms.Form
 
         if (String.Compare(e.Tool.Key, "Pause") == 0)
         {
-            PyroGear_Fireworks.PlayerEngine.ShowPlayer* p = player;
-
-            if (p->state == 1)
+            if (this.player->state == 1)
             {
-                p->Pause();
+                this.player->Pause();
             }
         }
 
