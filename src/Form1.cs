@@ -258,13 +258,13 @@ public partial class Form1 : System.Windows.Forms.Form
     //Resets the camera to its default position.
     private unsafe void ResetCamera()
     {
-        float myZoom = player->GetZoom();
-        float zoomdistance =(float)(1000 / myZoom);
+        float zoom = player->GetZoom();
+        float zoomdistance = 1000 / zoom;
         // The zoom cancels out, so the height is always about 733 (1000 / 1.5 * 1.1) and the depth
         // about -2414 (-1000 / tan(pi/8)). A zoom of zero makes both NaN through infinity times
         // zero.
-        float ydistance = (float)(- zoomdistance / (System.Math.Tan(System.Math.PI / 8) * 2) * myZoom * 2);
-	    player->SetCameraPosition(0, (float)(zoomdistance/1.5 * myZoom * 1.10), ydistance, 0, 0, 0);
+        float depthdistance = (float)(- zoomdistance / (System.Math.Tan(System.Math.PI / 8) * 2) * zoom * 2);
+	    player->SetCameraPosition(0, (float)(zoomdistance/1.5 * zoom * 1.10), depthdistance, 0, 0, 0);
     }
 
     // Rerenders all of the frames.
