@@ -54,10 +54,10 @@ public partial class Form1
     //The height of the view, which the status bar reports and the player is given.
     private int ViewHeight()
     {
-        int toolbarheight = this.ClientSize.Height;
+        int clientheight = this.ClientSize.Height;
 	    // The toolbar and status bar both take rows inside the client area, so their heights are
 	    // taken off to report only the space left for the view.
-	    int heightvalue = toolbarheight - System.Math.Abs (this.ultraToolbarsManager1.Toolbars [0].Height);
+	    int heightvalue = clientheight - System.Math.Abs (this.ultraToolbarsManager1.Toolbars [0].Height);
 	    heightvalue = heightvalue - System.Math.Abs (this.statusBar1.Height);
         return heightvalue;
     }
