@@ -139,15 +139,12 @@ public partial class Form1 : System.Windows.Forms.Form
         int widthvalue = this.ClientSize.Width; 
         int heightvalue = ViewHeight();
 
-        string[] concatstring = new String[] {messages.getMessage("TextViewer_WindowSize"),"(", Convert.ToString(widthvalue), ",", Convert.ToString(heightvalue), ")"};
-        this.windowSize_statusBarPanel.Text = String.Concat(concatstring);
+        this.windowSize_statusBarPanel.Text = messages.getMessage("TextViewer_WindowSize") + "(" + Convert.ToString(widthvalue) + "," + Convert.ToString(heightvalue) + ")";
     }
 
     //Refreshes the display of the current time on the status bar.
     private unsafe void RefreshCurrentTime()
     {
-        string[] concatstring;
-
         int framesvalue;
         int secondsvalue;
         int minutesvalue;
@@ -198,8 +195,7 @@ public partial class Form1 : System.Windows.Forms.Form
 			min = "0" + Convert.ToString(minutesvalue);
         }
 
-        concatstring = new string[] {messages.getMessage("TextViewer_Time"), min, ":", sec, ":", fra};
-        this.clock_statusBarPanel.Text = String.Concat(concatstring);
+        this.clock_statusBarPanel.Text = messages.getMessage("TextViewer_Time") + min + ":" + sec + ":" + fra;
     }
 
     //Refreshes all of the status bar information.
