@@ -326,19 +326,18 @@ public partial class Form1 : System.Windows.Forms.Form
             // Takes a fresh key snapshot before the IsPressed calls below read it.
             this.keyboard->ResetState();
 
-            // Windows virtual key codes: 16 is Shift, 37 to 40 are the arrow keys, 33 and 34 are
-            // Page Up and Page Down, and 97, 98, 99 and 101 are numpad 1, 2, 3 and 5.
-            shiftPressed = this.keyboard->IsPressed( 16 );
-            UpdateKeyboardControl(upControl,shiftPressed, this.keyboard->IsPressed(38));
-            UpdateKeyboardControl(downControl,shiftPressed, this.keyboard->IsPressed(40));
-            UpdateKeyboardControl(leftControl,shiftPressed,this.keyboard ->IsPressed(37));
-            UpdateKeyboardControl(rightControl,shiftPressed, this.keyboard->IsPressed(39));
-            UpdateKeyboardControl(zoomInControl,shiftPressed,this.keyboard->IsPressed (33));
-            UpdateKeyboardControl(zoomOutControl,shiftPressed,this.keyboard->IsPressed(34));
-            this.rotUpPressed = keyboard->IsPressed( 101 );
-            this.rotDownPressed = keyboard->IsPressed( 98 );
-            this.rotLeftPressed = keyboard->IsPressed( 97 );
-            this.rotRightPressed = keyboard->IsPressed( 99 );
+            // The keyboard device asks for keys by their Windows virtual key codes.
+            shiftPressed = this.keyboard->IsPressed( (int)Keys.ShiftKey );
+            UpdateKeyboardControl(upControl,shiftPressed, this.keyboard->IsPressed((int)Keys.Up));
+            UpdateKeyboardControl(downControl,shiftPressed, this.keyboard->IsPressed((int)Keys.Down));
+            UpdateKeyboardControl(leftControl,shiftPressed,this.keyboard ->IsPressed((int)Keys.Left));
+            UpdateKeyboardControl(rightControl,shiftPressed, this.keyboard->IsPressed((int)Keys.Right));
+            UpdateKeyboardControl(zoomInControl,shiftPressed,this.keyboard->IsPressed ((int)Keys.PageUp));
+            UpdateKeyboardControl(zoomOutControl,shiftPressed,this.keyboard->IsPressed((int)Keys.PageDown));
+            this.rotUpPressed = keyboard->IsPressed( (int)Keys.NumPad5 );
+            this.rotDownPressed = keyboard->IsPressed( (int)Keys.NumPad2 );
+            this.rotLeftPressed = keyboard->IsPressed( (int)Keys.NumPad1 );
+            this.rotRightPressed = keyboard->IsPressed( (int)Keys.NumPad3 );
 
             if (this.upControl.pressed)
 			{

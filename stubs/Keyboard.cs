@@ -4,6 +4,7 @@
 // with its key-up, so keys would stick.
 using System;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace PyroGear_Framework.Hardware
 {
@@ -51,16 +52,16 @@ public unsafe struct Keyboard
     public bool IsPressed(int virtualKey)
     {
         // Shift is either Shift key: X's Shift_L and Shift_R.
-        if (virtualKey == 16)
+        if (virtualKey == (int)Keys.ShiftKey)
             return IsHeld(0xffe1) || IsHeld(0xffe2);
         // Page Up and Page Down are X's Prior and Next, and the arrows Left, Up, Right and Down, in the
         // order of the Windows codes; the numeric keypad's digits are KP_0 to KP_9.
-        if (virtualKey == 33 || virtualKey == 34)
-            return IsHeld(0xff55 + virtualKey - 33);
-        if (virtualKey >= 37 && virtualKey <= 40)
-            return IsHeld(0xff51 + virtualKey - 37);
-        if (virtualKey >= 96 && virtualKey <= 105)
-            return IsHeld(0xffb0 + virtualKey - 96);
+        if (virtualKey == (int)Keys.PageUp || virtualKey == (int)Keys.PageDown)
+            return IsHeld(0xff55 + virtualKey - (int)Keys.PageUp);
+        if (virtualKey >= (int)Keys.Left && virtualKey <= (int)Keys.Down)
+            return IsHeld(0xff51 + virtualKey - (int)Keys.Left);
+        if (virtualKey >= (int)Keys.NumPad0 && virtualKey <= (int)Keys.NumPad9)
+            return IsHeld(0xffb0 + virtualKey - (int)Keys.NumPad0);
         return false;
     }
 
